@@ -292,6 +292,8 @@ public class ConditionNameValuePair
     public string name;
     public bool value = true;
 
+    public ConditionNameValuePair() {}
+
     public ConditionNameValuePair(ConditionNameValuePair condition)
     {
         name = condition.name;

@@ -156,6 +156,7 @@ public class CustomerManager : MonoBehaviour
         if (currentCustomer.customer_prefab != null)
         {
             instantiatedCustomer = Instantiate(currentCustomer.customer_prefab, customerStartPos.transform.position, Quaternion.identity);
+            PlayEntrySound();
             // The customer is kept across scene loads; CustomerMovement hides its sprites outside
             // Hub World.
             DontDestroyOnLoad(instantiatedCustomer);

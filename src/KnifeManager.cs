@@ -3,10 +3,7 @@ using UnityEngine.EventSystems;
 
 public class KnifeManager : MonoBehaviour
 {
-    /// <summary>
-    /// Never assigned, so the fallback is null and ends in the missing-prefab error below.
-    /// </summary>
-    private readonly Knife defaultKnife;
+    [SerializeField] private Knife defaultKnife;
 
     private Knife currentKnife;
     private void Start()

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+[CreateAssetMenu(fileName = "New Hook", menuName = "Hook")]
+public class Hook : Item
+{
+}

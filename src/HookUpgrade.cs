@@ -1,0 +1,7 @@
+using System;
+
+[Serializable] public class HookUpgrade
+{
+    public int cost;
+    public Hook hook;
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class Item : ScriptableObject
+{
+    public string DisplayName;
+    public Sprite DisplayImage;
+}

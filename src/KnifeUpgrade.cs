@@ -1,0 +1,7 @@
+using System;
+
+[Serializable] public class KnifeUpgrade
+{
+    public int cost;
+    public Knife knife;
+}

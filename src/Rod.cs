@@ -1,0 +1,6 @@
+using UnityEngine;
+
+[CreateAssetMenu(fileName = "New Rod", menuName = "Rod")]
+public class Rod : Item
+{
+}

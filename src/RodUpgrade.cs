@@ -1,0 +1,7 @@
+using System;
+
+[Serializable] public class RodUpgrade
+{
+    public int cost;
+    public Rod rod;
+}
