@@ -137,7 +137,7 @@ public static class Scenes
         manager.bellSound = Sound("Shop/Bell");
         manager.Set("customers", new List<Customer>
             {
-                NewCustomer("Old Salt", 60, 40, customerPrefab),
+                NewCustomer("Old Salt", 20, 40, customerPrefab),
                 NewCustomer("Pelican", 300, 120, customerPrefab),
                 NewCustomer("Walrus", 700, 300, customerPrefab),
             })
