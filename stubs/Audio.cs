@@ -52,8 +52,7 @@ namespace FMOD.Studio
 
     public enum STOP_MODE
     {
-        ALLOWFADEOUT,
-        IMMEDIATE
+        ALLOWFADEOUT
     }
 
     public struct EventInstance

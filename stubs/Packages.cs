@@ -20,8 +20,6 @@ namespace UnityEngine
 
         public AnimationClip GetClip(string clipName) => clips.TryGetValue(clipName, out var clip) ? clip : null;
 
-        public bool IsPlaying(string clipName) => playing == clipName;
-
         public bool Play(string animation)
         {
             if (!clips.ContainsKey(animation)) { return false; }
@@ -48,7 +46,6 @@ namespace Cinemachine
         public enum Style
         {
             Cut,
-            EaseInOut,
             Linear
         }
 

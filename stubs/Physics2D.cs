@@ -4,10 +4,9 @@ namespace UnityEngine
     public class Collider2D : Behaviour
     {
         public bool isTrigger { get; set; }
-        public Vector2 offset { get; set; }
         public Vector2 size { get; set; } = new Vector2(1, 1);
 
-        public Bounds bounds => new Bounds { center = transform.position + (Vector3)offset, size = size };
+        public Bounds bounds => new Bounds { center = transform.position, size = size };
 
         // The point of the box nearest to the given one.
         public Vector2 ClosestPoint(Vector2 position)

@@ -38,7 +38,6 @@ namespace UnityEngine
     public class SpriteRenderer : Behaviour
     {
         public Color color { get; set; } = Color.white;
-        public Sprite sprite { get; set; }
     }
 }
 
