@@ -273,7 +273,7 @@ public abstract class AnimationStateMaster : MonoBehaviour
     {
         try
         {
-            assignedOverrideHandlers.Remove(overrideKey);
+            if (!assignedOverrideHandlers.Remove(overrideKey)) { throw new KeyNotFoundException(overrideKey); }
         }
         catch (Exception)
         {

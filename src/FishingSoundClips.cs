@@ -23,9 +23,16 @@ public class FishingSoundClips : MonoBehaviour
 
 
     /// <summary>
-    /// Listeners are added only in Start, so disabling and then re-enabling this object leaves the
-    /// sounds unhooked.
+    /// Listeners are removed while this object is disabled and added back when it is re-enabled.
+    /// On the first enable the launcher is not yet found, and Start adds them.
     /// </summary>
+    private void OnEnable()
+    {
+        if (hookLauncher == null) { return; }
+        hookLauncher.enterFiringStateEvent.AddListener(playsplashSound);
+        hookLauncher.enterIdleStateEvent.AddListener(playPullSplashSound);
+    }
+
     private void OnDisable()
     {
         hookLauncher.enterFiringStateEvent.RemoveListener(playsplashSound);

@@ -3,7 +3,7 @@ using UnityEngine;
 
 /// <summary>
 /// Plays one reeling sound at a time, driven by HookLauncher states. Each new sound first fades out
-/// the previous instance.
+/// and releases the previous instance.
 /// </summary>
 public class FishingSoundManger : MonoBehaviour
 {
@@ -55,5 +55,6 @@ public class FishingSoundManger : MonoBehaviour
     {
         
         reeelingSoundEventInstance.stop(FMOD.Studio.STOP_MODE.ALLOWFADEOUT);
+        reeelingSoundEventInstance.release();
     }
 }

@@ -21,7 +21,8 @@ public class MeatChunkManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Only one chunk is tracked; a new throw restarts the curve for the new chunk.
+    /// Only one chunk is tracked; a new throw removes a chunk still in flight and restarts the curve
+    /// for the new chunk.
     /// </summary>
     public void InstantiateMeatChunk(GameObject meatChunkPrefab, Vector3 startPosition, Vector3 endPosition, FMODUnity.EventReference feedingNoise)
     {
@@ -30,6 +31,7 @@ public class MeatChunkManager : MonoBehaviour
         // The sound is stored per throw, so the landing plays the sound of the customer fed at
         // throw time.
         this.feedingNoise = feedingNoise;
+        if (isMovingMeatChunk) { Destroy(currentMeatChunk); }
         currentMeatChunk = Instantiate(meatChunkPrefab, startPosition, Quaternion.identity);
 
         // Set the control point for the jump trajectory

@@ -28,7 +28,7 @@ public class OceanAmbientSound : MonoBehaviour
         FindHookLauncher();
         ambientEventInstance = FMODUnity.RuntimeManager.CreateInstance(ambientSoundAbove);
         ambientEventInstance.start();
-        MusicEvent = FMODUnity.RuntimeManager.CreateInstance(musicBelow);
+        MusicEvent = FMODUnity.RuntimeManager.CreateInstance(musicAbove);
         MusicEvent.start();
     }
 
@@ -61,16 +61,18 @@ public class OceanAmbientSound : MonoBehaviour
     }
 
     /// <summary>
-    /// Each swap fades out the old instances before starting new ones, so the fields always hold
+    /// Each swap fades out and releases the old instances before starting new ones, so the fields always hold
     /// the newest ambience and music. The splash is a one-shot placed at this object.
     /// </summary>
     void playUnderwater()
     {
         FMODUnity.RuntimeManager.PlayOneShot(hookSplashIn, transform.position);
         ambientEventInstance.stop(FMOD.Studio.STOP_MODE.ALLOWFADEOUT);
+        ambientEventInstance.release();
         ambientEventInstance = FMODUnity.RuntimeManager.CreateInstance(ambientSoundBelow);
         ambientEventInstance.start();
         MusicEvent.stop(FMOD.Studio.STOP_MODE.ALLOWFADEOUT);
+        MusicEvent.release();
         MusicEvent = FMODUnity.RuntimeManager.CreateInstance(musicBelow);
         MusicEvent.start();
     }
@@ -79,10 +81,20 @@ public class OceanAmbientSound : MonoBehaviour
     {
         FMODUnity.RuntimeManager.PlayOneShot(hookSplashOut, transform.position);
         ambientEventInstance.stop(FMOD.Studio.STOP_MODE.ALLOWFADEOUT);
+        ambientEventInstance.release();
         ambientEventInstance = FMODUnity.RuntimeManager.CreateInstance(ambientSoundAbove);
         ambientEventInstance.start();
         MusicEvent.stop(FMOD.Studio.STOP_MODE.ALLOWFADEOUT);
+        MusicEvent.release();
         MusicEvent = FMODUnity.RuntimeManager.CreateInstance(musicAbove);
         MusicEvent.start();
+    }
+
+    private void OnDestroy()
+    {
+        ambientEventInstance.stop(FMOD.Studio.STOP_MODE.ALLOWFADEOUT);
+        ambientEventInstance.release();
+        MusicEvent.stop(FMOD.Studio.STOP_MODE.ALLOWFADEOUT);
+        MusicEvent.release();
     }
 }

@@ -20,6 +20,10 @@ namespace FMODUnity
     public static class RuntimeManager
     {
         internal static readonly List<EventInstance.Sound> playing = new List<EventInstance.Sound>();
+        internal static readonly List<EventInstance.Sound> created = new List<EventInstance.Sound>();
+
+        // How many created instances are not yet released.
+        public static int Instances => created.Count;
 
         // The paths of the started instances not yet stopped, oldest first.
         public static IEnumerable<string> Playing => playing.Select(s => s.path).ToList();
@@ -35,12 +39,15 @@ namespace FMODUnity
 
         public static EventInstance CreateInstance(EventReference eventReference)
         {
-            return new EventInstance { sound = new EventInstance.Sound { path = eventReference.Path } };
+            EventInstance instance = new EventInstance { sound = new EventInstance.Sound { path = eventReference.Path } };
+            created.Add(instance.sound);
+            return instance;
         }
 
         internal static void Reset()
         {
             playing.Clear();
+            created.Clear();
             Played.Clear();
         }
     }
@@ -76,6 +83,12 @@ namespace FMOD.Studio
         {
             if (sound == null || !RuntimeManager.playing.Remove(sound)) { return; }
             Console.WriteLine($"[FMOD] stop {sound.path}");
+        }
+
+        // Frees the instance; one still playing plays on until stopped, as in FMOD.
+        public void release()
+        {
+            if (sound != null) { RuntimeManager.created.Remove(sound); }
         }
     }
 }

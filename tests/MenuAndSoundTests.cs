@@ -25,6 +25,7 @@ public class MenuAndSoundTests : GameTest
     [Fact]
     public void HookStatesSwapTheOceanAndReelSounds()
     {
+        Assert.Equal(new[] { "event:/Music/Above Water", "event:/Ocean/Ambience Above" }, Playing.OrderBy(p => p));
         Launcher.setLauncherState(HookLauncher.HookLauncherState.Firing);
         Assert.Equal(new[] { "event:/Music/Below Water", "event:/Ocean/Ambience Below", "event:/Reel/Drop" }, Playing.OrderBy(p => p));
         Launcher.setLauncherState(HookLauncher.HookLauncherState.Retract);
@@ -35,6 +36,13 @@ public class MenuAndSoundTests : GameTest
         Assert.Contains("event:/Hook/Splash In", Played);
         Assert.Equal("event:/Hook/Splash Out", Played.Last(p => p.StartsWith("event:/Hook")));
         Assert.Equal(new[] { "splash", "pullout splash" }, Find<AudioSource>("FishingSoundClips").Played);
+
+        // Only the playing ocean pair is held; it is stopped and freed with its object.
+        Assert.Equal(2, Instances);
+        Object.Destroy(Object.FindObjectOfType<OceanAmbientSound>());
+        Host.Frame(1f / 60);
+        Assert.Empty(Playing);
+        Assert.Equal(0, Instances);
     }
 
     [Fact]
