@@ -10,14 +10,12 @@ public class HookLauncher : MonoBehaviour
         Retract
     }
 
-    public HookLauncherState launcherState { get; private set; }
     public UnityEvent enterIdleStateEvent;
     public UnityEvent enterFiringStateEvent;
     public UnityEvent enterRetractStateEvent;
 
     public void setLauncherState(HookLauncherState state)
     {
-        launcherState = state;
         switch (state)
         {
             case HookLauncherState.Idle:

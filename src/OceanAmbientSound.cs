@@ -61,8 +61,8 @@ public class OceanAmbientSound : MonoBehaviour
     }
 
     /// <summary>
-    /// Each swap fades out and releases the old instances before starting new ones, so the fields always hold
-    /// the newest ambience and music. The splash is a one-shot placed at this object.
+    /// Each swap fades out and releases the old instances before starting new ones, so the fields
+    /// always hold the newest ambience and music. The splash is a one-shot placed at this object.
     /// </summary>
     void playUnderwater()
     {
