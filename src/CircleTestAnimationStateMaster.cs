@@ -26,8 +26,8 @@ public class CircleTestAnimationStateMaster : AnimationStateMaster
         // It is not forced, so Fall only starts from a state of equal or lower priority.
         if (Keyboard.current.kKey.isPressed) { this.TriggerAnimationState("Fall"); }
         if (Keyboard.current.rKey.isPressed) {
-            var msInRoot = GetComponentInChildren<AnimationStateOverrideHandler>();
-            RemoveOverrideHandler(msInRoot.Key);
+            var overrideHandler = GetComponentInChildren<AnimationStateOverrideHandler>();
+            RemoveOverrideHandler(overrideHandler.Key);
 
         }
     }
