@@ -11,7 +11,7 @@ using System.Collections.Generic;
     /// </summary>
     public float getAnimationLength()
     {
-        float longestAnimation = 0;
+        float totalAnimationLength = 0;
 
         foreach (AnimationGroupEntry entry in animations)
         {
@@ -20,10 +20,10 @@ using System.Collections.Generic;
             float animationLength = handler.getAnimationLength(animationName);
             if (animationLength > 0)
             {
-                longestAnimation += animationLength;
+                totalAnimationLength += animationLength;
             }
         }
 
-        return longestAnimation;
+        return totalAnimationLength;
     }
 }
