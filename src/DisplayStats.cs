@@ -33,8 +33,7 @@ public class DisplayStats : MonoBehaviour
         fishName.text = name;
 
         int currentItems = playerInventory.GetUnscaledFishList().Count;
-        int maxItems = playerInventory.maxFishInInventory;
-        // Shows only the unscaled count; the maximum is read but not displayed.
+        // Shows only the unscaled count.
         inventory.text = $"{currentItems}";
     }
 }
